@@ -1,0 +1,31 @@
+namespace Borland.Vcl
+{
+    public enum DSProp : uint
+    {
+      dspropLOGCHANGES,
+      dspropREADONLY,
+      dspropNOOFCHANGES,
+      dspropCONSTRAINTS_DISABLED,
+      dspropDSISPARTIAL,
+      dspropRECORDSINDS,
+      dspropAUTOINC_DISABLED,
+      dspropISDELTA,
+      dspropDONTINCLMETADATA,
+      dspropINCLBLOBSINDELTA,
+      dspropGETSAVEPOINT,
+      dspropCOMPRESSARRAYS,
+      dspropMD_SEMANTICS,
+      dspropFIELD_FULLNAME,
+      dspropFIELDID_FORNAME,
+      dspropFIELDID_FORPARENT,
+      dspropCHANGEINDEX_VIEW,
+      dspropGETUNIQUEINDEX,
+      dspropREMOTE_UPDATEMODE,
+      dspropXML_STREAMMODE,
+      dspropDISABLEDELETES,
+      dspropDISABLEINSERTS,
+      dspropDISABLEEDITS,
+      dspropDISABLESTRINGTRIM,
+      dspropDATAHASCHANGED
+    }
+}

@@ -1,0 +1,9 @@
+namespace Borland.Vcl
+{
+    public enum EConnectFlag : byte
+    {
+      eConnect,
+      eReconnect,
+      eDisconnect
+    }
+}

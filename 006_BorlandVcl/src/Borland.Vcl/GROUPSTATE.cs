@@ -1,0 +1,10 @@
+namespace Borland.Vcl
+{
+    public enum GROUPSTATE : uint
+    {
+      grSTATEMIDDLE,
+      grSTATEFIRST,
+      grSTATELAST,
+      grSTATEFIRSTLAST
+    }
+}

@@ -1,0 +1,8 @@
+namespace Borland.Delphi
+{
+    public interface IFreeNotify
+    {
+        void BeforeFree();
+    }
+
+}

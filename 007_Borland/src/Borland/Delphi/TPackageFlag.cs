@@ -1,0 +1,11 @@
+namespace Borland.Delphi
+{
+    public enum TPackageFlag : byte
+    {
+        pf_NeverBuild,
+        pf_DesignOnly,
+        pf_RunOnly,
+        pfDuplicateEnable
+    }
+
+}

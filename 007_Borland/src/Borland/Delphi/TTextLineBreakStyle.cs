@@ -1,0 +1,9 @@
+namespace Borland.Delphi
+{
+    public enum TTextLineBreakStyle : byte
+    {
+        tlbsLF,
+        tlbsCRLF
+    }
+
+}

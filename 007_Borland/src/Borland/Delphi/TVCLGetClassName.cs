@@ -1,0 +1,7 @@
+using System;
+
+namespace Borland.Delphi
+{
+    public delegate string TVCLGetClassName(Type AType, string ASuggestedName);
+
+}

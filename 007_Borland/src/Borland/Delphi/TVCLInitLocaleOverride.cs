@@ -1,0 +1,5 @@
+namespace Borland.Delphi
+{
+    public delegate void TVCLInitLocaleOverride();
+
+}
