@@ -16,7 +16,7 @@ namespace Borland.Delphi.System
       {
         if ( Mode == 55217 )
         {
-          t.Reader = new global::System.IO.StreamReader( t.Filename, Unit.AnsiEncoding, true );
+          t.Reader = new global::System.IO.StreamReader( t.Filename, global::Borland.Delphi.Units.System.AnsiEncoding, true );
           t.Writer =  null ;
         }
         else if ( (Mode & 55218) == 55218 )
@@ -79,6 +79,6 @@ namespace Borland.Delphi.System
       public virtual Object __n44d8890f883820620ec58307() => new TDefaultTextFactory();
     } // class MetaTDefaultTextFactory
 
-    static TDefaultTextFactory() => global::System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor( typeof(Unit).TypeHandle );
+    static TDefaultTextFactory() => global::System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor( typeof(global::Borland.Delphi.Units.System).TypeHandle );
   }
 }

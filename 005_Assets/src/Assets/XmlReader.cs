@@ -13,7 +13,7 @@ namespace Borland.Delphi
 
     public interface IProxySystemSupport
     {
-        bool GetMethodAddress([TAliasType(typeof(MetaClass))] MetaClass AClass, [System.Runtime.InteropServices.In] string AName, out MemberInfo ACode);
+        bool GetMethodAddress([TAliasType(typeof(MetaClass))] MetaClass AClass, [global::System.Runtime.InteropServices.In] string AName, out MemberInfo ACode);
     }
 
     public delegate void TVCLFreeNotify(Object AInstance);
@@ -96,11 +96,11 @@ namespace Borland.Delphi.Units
                 type = vSourceType;
                 if (!type.IsSubclassOf(typeof(MetaClass)))
                 {
-                    type = type.GetNestedType("@Meta" + type.Name, BindingFlags.NonPublic | BindingFlags.Public);
+                    type = type.GetNestedType("Meta" + type.Name, BindingFlags.NonPublic | BindingFlags.Public);
                 }
                 if (type != null)
                 {
-                    vMetaType = type.GetField("@Instance").GetValue(null) as MetaClass;
+                    vMetaType = type.GetField("Instance").GetValue(null) as MetaClass;
                 }
                 else
                 {
