@@ -7,6 +7,11 @@ case "$1" in
   XmlReader)
     dotnet build 005_Assets/XmlReader.csproj
     exec mono 005_Assets/bin/Debug/XmlReader.exe ;;
+  PrjManage)
+    bash scripts/start-db.sh
+    export BDP_HOSTNAME=${BDP_HOSTNAME:-localhost}
+    dotnet build 003_Admin/PrjManage.csproj
+    exec mono 003_Admin/bin/Debug/PrjManage.exe ;;
   *)
-    echo "usage: bash scripts/start.sh XmlReader"; exit 2 ;;
+    echo "usage: bash scripts/start.sh XmlReader|PrjManage"; exit 2 ;;
 esac

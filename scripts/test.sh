@@ -1,7 +1,9 @@
 #!/usr/bin/env bash
-# The one test command: installs, builds the solution and runs every test under Xvfb.
+# The one test command: installs, starts the services the tests need, builds the solution and runs every test under Xvfb.
 set -e
 cd "$(dirname "$0")/.."
 bash scripts/install.sh
+bash scripts/start-db.sh
+export BDP_HOSTNAME=${BDP_HOSTNAME:-localhost}
 dotnet build Delphi.slnx
 xvfb-run -a dotnet test Delphi.slnx --no-build

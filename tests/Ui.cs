@@ -13,26 +13,36 @@ namespace Tests
             return (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(form);
         }
 
+        // Clicks as a user would, on whichever tab page the button stands.
         public static void Click(object form, string button)
         {
-            Get<Button>(form, button).PerformClick();
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Get<Button>(form, button), new object[] { EventArgs.Empty });
             Application.DoEvents();
         }
 
-        // Runs the action; each message box it opens is read and answered with the given button (OK when none).
-        public static List<string> Answering(Action action, DialogResult answer = DialogResult.OK)
+        // Runs the action; each modal form it opens is handed to onModal, which answers it.
+        public static void Modal(Action action, Action<Form> onModal)
         {
-            List<string> texts = new List<string>();
             Timer timer = new Timer { Interval = 50 };
+            List<Form> seen = new List<Form>();
+            Exception failure = null;
             timer.Tick += delegate
             {
                 foreach (Form open in new List<Form>(OpenForms()))
                 {
-                    if (open.GetType().Name != "MessageBoxForm")
-                        continue;
-                    string text = (string)open.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(open);
-                    texts.Add(text);
-                    open.DialogResult = answer;
+                    if (open.Modal && open.Visible && !seen.Contains(open))
+                    {
+                        seen.Add(open);
+                        try
+                        {
+                            onModal(open);
+                        }
+                        catch (Exception exception)
+                        {
+                            failure = failure ?? exception;
+                            open.DialogResult = DialogResult.Cancel;
+                        }
+                    }
                 }
             };
             timer.Start();
@@ -45,6 +55,19 @@ namespace Tests
                 timer.Stop();
                 timer.Dispose();
             }
+            if (failure != null)
+                throw failure;
+        }
+
+        // Runs the action; each message box it opens is read and answered with the given button.
+        public static List<string> Answering(Action action, DialogResult answer = DialogResult.OK)
+        {
+            List<string> texts = new List<string>();
+            Modal(action, box =>
+            {
+                texts.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
+                box.DialogResult = answer;
+            });
             return texts;
         }
 

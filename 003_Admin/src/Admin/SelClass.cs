@@ -220,12 +220,20 @@ public class frmSelClass : System.Windows.Forms.Form
          // 建立父子表间的关系
          AdminSetRelation();
 
-         cbDepName.DataSource = dsAdmin1;
-         cbDepName.DisplayMember = "Department.Name";
-         cbDepName.ValueMember = "Department.ID";
-         cbClsName.DataSource = dsAdmin1;
-         cbClsName.DisplayMember = "Department.DepartmentClass.Subject";
-         cbClsName.ValueMember = "Department.DepartmentClass.ID";
+         // Mono's ComboBox binds to a list, not to a path through a DataSet: the classes follow the department here
+         cbDepName.DataSource = dsAdmin1.Tables["Department"];
+         cbDepName.DisplayMember = "Name";
+         cbDepName.ValueMember = "ID";
+         cbClsName.DisplayMember = "Subject";
+         cbClsName.ValueMember = "ID";
+         cbDepName.SelectedIndexChanged += new System.EventHandler(this.cbDepName_SelectedIndexChanged);
+         cbDepName_SelectedIndexChanged(cbDepName, EventArgs.Empty);
+    }
+
+    private void cbDepName_SelectedIndexChanged(object sender, System.EventArgs e)
+    {
+        DataRowView department = cbDepName.SelectedItem as DataRowView;
+        cbClsName.DataSource = department != null ? department.CreateChildView("DepartmentClass") : null;
     }
 
     private void btnOK_Click(object sender, System.EventArgs e)

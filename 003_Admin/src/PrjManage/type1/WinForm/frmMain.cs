@@ -789,7 +789,7 @@ namespace WinForm
             if (System.Windows.Forms.MessageBox.Show("是否删除该学生信息？", "提示", MessageBoxButtons.OKCancel, MessageBoxIcon.Information) == DialogResult.OK)
             {
                 DataTable table1 = this.dsStu1.Tables["Student"];
-                table1.Rows[this.myBind.Position].Delete();
+                table1.DefaultView[this.myBind.Position].Delete();
             }
         }
 

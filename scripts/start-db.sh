@@ -1,0 +1,13 @@
+#!/usr/bin/env bash
+# Starts MariaDB (the stand-in for SQL Server) when it is not running, and loads every program's schema.
+set -e
+cd "$(dirname "$0")/.."
+if ! mysqladmin ping >/dev/null 2>&1; then
+  mkdir -p /run/mysqld && chown mysql:mysql /run/mysqld
+  [ -d /var/lib/mysql/mysql ] || mariadb-install-db --user=mysql >/dev/null
+  (setsid mysqld_safe >/dev/null 2>&1 &)
+  for i in $(seq 1 60); do mysqladmin ping >/dev/null 2>&1 && break; sleep 1; done
+fi
+for schema in 003_Admin/src/PrjManage/StuManage.sql; do
+  mysql < "$schema"
+done
