@@ -12,6 +12,11 @@ case "$1" in
     export BDP_HOSTNAME=${BDP_HOSTNAME:-localhost}
     dotnet build 003_Admin/PrjManage.csproj
     exec mono 003_Admin/bin/Debug/PrjManage.exe ;;
+  InfoManagement)
+    bash scripts/start-db.sh
+    export BDP_HOSTNAME=${BDP_HOSTNAME:-localhost}
+    dotnet build 004_Borland/InfoManagement.csproj
+    exec mono 004_Borland/bin/Debug/InfoManagement.exe ;;
   *)
-    echo "usage: bash scripts/start.sh XmlReader|PrjManage"; exit 2 ;;
+    echo "usage: bash scripts/start.sh XmlReader|PrjManage|InfoManagement"; exit 2 ;;
 esac

@@ -35,7 +35,7 @@ namespace InfoManagement
         }
         
 		[STAThread]
-		public static void InfoManagement()
+		public static void Main()
 		{
 			global::System.Windows.Forms.Application.Run(new SearchResultInfo.FrmSearchResult());
 		}

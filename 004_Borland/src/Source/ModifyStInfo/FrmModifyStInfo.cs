@@ -508,7 +508,8 @@ namespace ModifyStInfo
 			if (MessageBox.Show("是否删除该学生信息？", "提示", MessageBoxButtons.OKCancel, MessageBoxIcon.Information) == DialogResult.OK)
 			{
 				myTable.Rows[rowNumber].Delete();
-				rowNumber++;
+				cmdb = new Borland.Data.Provider.BdpCommandBuilder(cda);
+				cda.Update(myTable);
 				ShowData();
 			}
 		}
