@@ -17,6 +17,9 @@ case "$1" in
     export BDP_HOSTNAME=${BDP_HOSTNAME:-localhost}
     dotnet build 004_Borland/InfoManagement.csproj
     exec mono 004_Borland/bin/Debug/InfoManagement.exe ;;
+  web)
+    bash scripts/start-web.sh
+    echo "serving http://localhost/WebForm1/WebForm1.aspx and http://localhost/HelloWorld/WebService1.asmx" ;;
   *)
-    echo "usage: bash scripts/start.sh XmlReader|PrjManage|InfoManagement"; exit 2 ;;
+    echo "usage: bash scripts/start.sh XmlReader|PrjManage|InfoManagement|web"; exit 2 ;;
 esac
