@@ -1,11 +1,12 @@
 #!/usr/bin/env bash
 # Builds the sites and starts the ASP.NET host: nginx on port 80 in front of fastcgi-mono-server4.
-# /HelloWorld is the web service, /WebForm1 the page that calls it.
+# /HelloWorld is the web service, /WebForm1 the page that calls it, /store the store site.
 set -e
 cd "$(dirname "$0")/.."
 ROOT=$(pwd)
 dotnet build 001_WebForm1/src/WebForm1/WebForm1.csproj
-APPS="/HelloWorld:$ROOT/001_WebForm1/src/WebService1,/WebForm1:$ROOT/001_WebForm1/src/WebForm1"
+dotnet build 007_Borland/store.csproj
+APPS="/HelloWorld:$ROOT/001_WebForm1/src/WebService1,/WebForm1:$ROOT/001_WebForm1/src/WebForm1,/store:$ROOT/007_Borland/src/store"
 pkill -f fastcgi-mono-server4 || true
 [ -f /run/delphi-nginx.pid ] && nginx -c "$ROOT/web/nginx.conf" -s quit 2>/dev/null || true
 nginx -s quit 2>/dev/null || true

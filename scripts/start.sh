@@ -18,8 +18,10 @@ case "$1" in
     dotnet build 004_Borland/InfoManagement.csproj
     exec mono 004_Borland/bin/Debug/InfoManagement.exe ;;
   web)
+    bash scripts/start-db.sh
+    bash scripts/start-tds.sh
     bash scripts/start-web.sh
-    echo "serving http://localhost/WebForm1/WebForm1.aspx and http://localhost/HelloWorld/WebService1.asmx" ;;
+    echo "serving http://localhost/WebForm1/WebForm1.aspx, http://localhost/HelloWorld/WebService1.asmx and http://localhost/store/LoginPage.aspx" ;;
   *)
     echo "usage: bash scripts/start.sh XmlReader|PrjManage|InfoManagement|web"; exit 2 ;;
 esac

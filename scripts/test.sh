@@ -4,6 +4,7 @@ set -e
 cd "$(dirname "$0")/.."
 bash scripts/install.sh
 bash scripts/start-db.sh
+bash scripts/start-tds.sh
 bash scripts/start-web.sh
 export BDP_HOSTNAME=${BDP_HOSTNAME:-localhost}
 dotnet build Delphi.slnx

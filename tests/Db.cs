@@ -3,12 +3,12 @@ using MySqlConnector;
 
 namespace Tests
 {
-    // Sets and reads rows in MariaDB with the programs' own login.
+    // Sets and reads rows in MariaDB with the programs' own logins (the store's is the one its Web.config names).
     static class Db
     {
         static MySqlConnection Open(string database)
         {
-            MySqlConnection connection = new MySqlConnection("Server=localhost;User ID=sa;Password=<password>;Database=" + database);
+            MySqlConnection connection = new MySqlConnection("Server=localhost;Database=" + database + (database == "store" ? ";User ID=store;Password=store" : ";User ID=sa;Password=<password>"));
             connection.Open();
             return connection;
         }

@@ -1,0 +1,7 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Default.TWebForm1" %>
+<html>
+<head><title>网上商店</title></head>
+<body>
+  <h1>网上商店</h1>
+</body>
+</html>
