@@ -29,6 +29,15 @@ namespace Tests
             Assert.Equal("TDefaultTextFactory", TObjectHelper.ClassName(vMeta));
             Assert.True(TObjectHelper.ClassNameIs(vMeta, "tdefaulttextfactory"));
             Assert.Same(vMeta, TObjectHelper.ClassType(Activator.CreateInstance(vFactory, true)));
+
+            MetaClass vDerived = SystemUnit.GetMetaClass(typeof(HelloClient).TypeHandle);
+            Assert.IsType<localhost.WebService1.TWebService1.MetaTWebService1>(vDerived);
+            Assert.Equal(typeof(HelloClient), vDerived.InstanceType);
+            Assert.True(TObjectHelper.InheritsFrom(vDerived, SystemUnit.GetMetaClass(typeof(localhost.WebService1.TWebService1).TypeHandle)));
+        }
+
+        class HelloClient : localhost.WebService1.TWebService1
+        {
         }
 
         [Fact]

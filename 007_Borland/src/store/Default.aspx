@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Default.TWebForm1" %>
+<%@ Page Language="C#" AutoEventWireup="false" ContentType="text/html; charset=utf-8" Inherits="Default.TWebForm1" %>
 <html>
 <head><title>网上商店</title></head>
 <body>

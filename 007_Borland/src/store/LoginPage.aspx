@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="LoginPage.TWebForm1" %>
+<%@ Page Language="C#" AutoEventWireup="false" ContentType="text/html; charset=utf-8" Inherits="LoginPage.TWebForm1" %>
 <html>
 <head><title>用户登录</title></head>
 <body>

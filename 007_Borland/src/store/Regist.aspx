@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Regist.TWebForm1" %>
+<%@ Page Language="C#" AutoEventWireup="false" ContentType="text/html; charset=utf-8" Inherits="Regist.TWebForm1" %>
 <html>
 <head><title>用户注册</title></head>
 <body>
