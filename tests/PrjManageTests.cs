@@ -45,7 +45,7 @@ namespace Tests
         {
             TextBox control = Ui.Get<TextBox>(form, box);
             control.Text = text;
-            typeof(Control).GetMethod("OnValidating", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(control, new object[] { new System.ComponentModel.CancelEventArgs() });
+            Ui.Raise(control, "OnValidating", new System.ComponentModel.CancelEventArgs());
         }
 
         void Search(string radio, string key)
@@ -80,7 +80,7 @@ namespace Tests
         [Fact]
         public void DoubleClickOpensTheEditorAndTheMovesStopAtEitherEndWithAMessage()
         {
-            typeof(Control).GetMethod("OnDoubleClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(Ui.Get<DataGrid>(form, "dgStu"), new object[] { EventArgs.Empty });
+            Ui.Raise(Ui.Get<DataGrid>(form, "dgStu"), "OnDoubleClick", EventArgs.Empty);
             Assert.Same(Ui.Get<TabPage>(form, "TabPage2"), Ui.Get<TabControl>(form, "TabControl1").SelectedTab);
             Assert.Equal("张三", Text("txtStuName"));
             Assert.Equal(new[] { "无前一条信息！" }, Ui.Answering(() => Ui.Click(form, "btnPrevious")));

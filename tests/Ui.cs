@@ -13,10 +13,16 @@ namespace Tests
             return (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(form);
         }
 
+        // Raises one of a control's events (OnClick, OnDoubleClick, OnValidating ...) as Windows Forms does.
+        public static void Raise(Control control, string onEvent, EventArgs args)
+        {
+            typeof(Control).GetMethod(onEvent, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { args });
+        }
+
         // Clicks as a user would, on whichever tab page the button stands.
         public static void Click(object form, string button)
         {
-            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Get<Button>(form, button), new object[] { EventArgs.Empty });
+            Raise(Get<Button>(form, button), "OnClick", EventArgs.Empty);
             Application.DoEvents();
         }
 

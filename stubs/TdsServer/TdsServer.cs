@@ -147,11 +147,10 @@ namespace TdsServer
         void AnswerPreLogin(TdsWriter reply)
         {
             byte[][] options = { new byte[] { 15, 0, 0x07, 0xD0, 0, 0 }, new byte[] { 2 }, new byte[] { 0 }, new byte[0], new byte[] { 0 } };
-            byte[] tokens = { 0, 1, 2, 3, 4 };
             int offset = options.Length * 5 + 1;
-            foreach (int i in new[] { 0, 1, 2, 3, 4 })
+            for (byte i = 0; i < options.Length; i++)
             {
-                reply.Byte(tokens[i]);
+                reply.Byte(i); // the option token is its place in that list
                 reply.UInt16BE((ushort)offset);
                 reply.UInt16BE((ushort)options[i].Length);
                 offset += options[i].Length;
@@ -251,7 +250,7 @@ namespace TdsServer
         // Runs the statements on MariaDB and writes each result set, each row count, or the error.
         void Execute(string text, List<MySqlParameter> parameters, TdsWriter reply, bool inProcedure)
         {
-            byte done = inProcedure ? (byte)0xFF : (byte)0xFD;
+            byte done = inProcedure ? (byte)0xFF : (byte)0xFD, final = inProcedure ? (byte)0xFE : (byte)0xFD;
             try
             {
                 using (MySqlCommand command = new MySqlCommand(text, connection))
@@ -282,12 +281,12 @@ namespace TdsServer
                     reply.Byte(0x79);
                     reply.Int32(0);
                 }
-                reply.Done(inProcedure ? (byte)0xFE : (byte)0xFD, 0, 0, 0);
+                reply.Done(final, 0, 0, 0);
             }
             catch (MySqlException exception)
             {
                 reply.Error(50000 + exception.Number, exception.Message);
-                reply.Done(inProcedure ? (byte)0xFE : (byte)0xFD, DoneError, 0, 0);
+                reply.Done(final, DoneError, 0, 0);
             }
         }
     }
