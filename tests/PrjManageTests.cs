@@ -125,20 +125,26 @@ namespace Tests
         }
 
         [Fact]
-        public void SelectClassPutsTheChosenClassIntoClsIDAndShowsItsDepartment()
+        public void SelectClassPutsTheChosenClassIntoClsIDAndShowsItsDepartmentAndSavesIt()
         {
+            Ui.Raise(Ui.Get<DataGrid>(form, "dgStu"), "OnDoubleClick", EventArgs.Empty);
             Ui.Modal(() => Ui.Click(form, "btnSelCls"), dialog =>
             {
                 ComboBox departments = Ui.Get<ComboBox>(dialog, "cbDepName");
                 Assert.Equal(new[] { "计算机系", "数学系" }, new[] { departments.GetItemText(departments.Items[0]), departments.GetItemText(departments.Items[1]) });
                 departments.SelectedIndex = 1;
                 ComboBox classes = Ui.Get<ComboBox>(dialog, "cbClsName");
-                Assert.Equal(1, classes.Items.Count);
+                Assert.Single(classes.Items);
                 Assert.Equal("应用数学", classes.Text);
                 Ui.Click(dialog, "btnOK");
             });
             Assert.Equal("MA0201", Text("txtClsID"));
             Assert.Equal("数学系", Text("txtDepName"));
+            Ui.Click(form, "btnNext");
+            Ui.Click(form, "btnPrevious");
+            Assert.Equal("MA0201", Text("txtClsID"));
+            Assert.Equal(new[] { "1条信息更新成功！" }, Ui.Answering(() => Ui.Click(form, "btnStuSave")));
+            Assert.Equal(new[] { "MA0201" }, Db.Column("StuManage", "SELECT ClsID FROM Student WHERE ID='20010001'"));
         }
 
         [Fact]

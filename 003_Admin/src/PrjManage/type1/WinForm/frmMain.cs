@@ -871,6 +871,7 @@ namespace WinForm
             if (class1.ShowDialog() == DialogResult.OK)
             {
                 this.txtClsID.Text = class1.ReturnValue;
+                this.txtClsID.DataBindings["Text"].WriteValue();
             }
         }
 
