@@ -89,7 +89,7 @@ namespace Tests
         }
 
         [Fact]
-        public void DeleteRemovesTheRecordFromTheDatabaseAndShowsTheNextOne()
+        public void DeleteRemovesTheRecordFromTheDatabaseAndShowsTheNextOneOrAfterTheLastTheOneBefore()
         {
             using (ModifyStInfo.FrmModifyStInfo form = OpenModify())
             {
@@ -99,6 +99,9 @@ namespace Tests
                 Assert.Equal(new[] { "2001002", "2001003" }, Db.Column(Database, "SELECT 学号 FROM student_Info ORDER BY 学号"));
                 Ui.Click(form, "BtNext");
                 Assert.Equal("2001003", Ui.Get<TextBox>(form, "TxtStID").Text);
+                Ui.Answering(() => Ui.Click(form, "BtDelete"));
+                Assert.Equal("2001002", Ui.Get<TextBox>(form, "TxtStID").Text);
+                Assert.Equal(new[] { "2001002" }, Db.Column(Database, "SELECT 学号 FROM student_Info"));
             }
         }
     }

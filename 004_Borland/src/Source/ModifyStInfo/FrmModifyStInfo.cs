@@ -510,6 +510,7 @@ namespace ModifyStInfo
 				myTable.Rows[rowNumber].Delete();
 				cmdb = new Borland.Data.Provider.BdpCommandBuilder(cda);
 				cda.Update(myTable);
+				rowNumber = Math.Min(rowNumber, myTable.Rows.Count - 1);
 				ShowData();
 			}
 		}
