@@ -122,6 +122,9 @@ namespace Tests
             Assert.Equal("20010003", Text("txtStuID"));
             Assert.Equal(new[] { "2条信息更新成功！" }, Ui.Answering(() => Ui.Click(form, "btnStuSave")));
             Assert.Equal(new[] { "20010003" }, Db.Column("StuManage", "SELECT ID FROM Student"));
+            Search("rbStuName", "O'Brien");
+            Ui.Answering(() => Ui.Click(form, "btnDel"));
+            Assert.Equal(new[] { "0条信息更新成功！" }, Ui.Answering(() => Ui.Click(form, "btnStuSave")));
         }
 
         [Fact]

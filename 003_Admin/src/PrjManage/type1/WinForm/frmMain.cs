@@ -789,7 +789,10 @@ namespace WinForm
             if (System.Windows.Forms.MessageBox.Show("是否删除该学生信息？", "提示", MessageBoxButtons.OKCancel, MessageBoxIcon.Information) == DialogResult.OK)
             {
                 DataTable table1 = this.dsStu1.Tables["Student"];
-                table1.DefaultView[this.myBind.Position].Delete();
+                if (this.myBind.Position >= 0)
+                {
+                    table1.DefaultView[this.myBind.Position].Delete();
+                }
             }
         }
 
@@ -880,6 +883,7 @@ namespace WinForm
             this.TabControl1.SelectedTab = this.TabPage1;
             try
             {
+                this.myBind.EndCurrentEdit();
                 int num1 = this.daStu.Update(this.dsStu1.Tables["Student"]);
                 System.Windows.Forms.MessageBox.Show(num1.ToString() + "条信息更新成功！");
             }
