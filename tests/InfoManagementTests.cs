@@ -102,6 +102,13 @@ namespace Tests
                 Ui.Answering(() => Ui.Click(form, "BtDelete"));
                 Assert.Equal("2001002", Ui.Get<TextBox>(form, "TxtStID").Text);
                 Assert.Equal(new[] { "2001002" }, Db.Column(Database, "SELECT 学号 FROM student_Info"));
+                Ui.Answering(() => Ui.Click(form, "BtDelete"));
+                Assert.Empty(Db.Column(Database, "SELECT 学号 FROM student_Info"));
+            }
+            using (ModifyStInfo.FrmModifyStInfo form = OpenModify())
+            {
+                Ui.Click(form, "BtLast");
+                Assert.Equal("", Ui.Get<TextBox>(form, "TxtStID").Text);
             }
         }
     }

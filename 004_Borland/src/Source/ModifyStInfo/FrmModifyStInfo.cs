@@ -357,6 +357,8 @@ namespace ModifyStInfo
 
         void ShowData()
 		{
+            if (rowNumber < 0 || rowNumber >= myTable.Rows.Count)
+                return;
             myRow = myTable.Rows[rowNumber];
 			TxtStID.Text = myRow[0].ToString();
 			TxtName.Text = myRow[1].ToString();
