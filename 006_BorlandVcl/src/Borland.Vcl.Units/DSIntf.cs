@@ -206,7 +206,6 @@ namespace Borland.Vcl.Units {
                 System.Threading.Monitor.Enter(ThreadLock);
                 try {
                     if ((!DbClientChecked)) {
-                        DbClientChecked = true;
                         System.IntPtr H = new System.IntPtr(0);
                         System.Text.StringBuilder szDLLName = new System.Text.StringBuilder(256);
                         int i = 256;
@@ -235,6 +234,8 @@ namespace Borland.Vcl.Units {
                             Borland.Vcl.Units.Windows.FreeLibrary(H.ToInt32());
                         }
                         DllGetClassObject = @_DllGetClassObject;
+                        System.Threading.Thread.MemoryBarrier();
+                        DbClientChecked = true;
                     }
                 }
                 finally {
