@@ -2584,7 +2584,9 @@ namespace Borland.Vcl {
                 else {
                     this.SetParent(null);
                 }
-                this.FActionLink.Free();
+                if (this.FActionLink != null) {
+                    this.FActionLink.Free();
+                }
                 this.FActionLink = null;
                 this.FConstraints.Free();
                 this.FFont.Free();
@@ -2890,6 +2892,7 @@ namespace Borland.Vcl {
             }
             finally {
                 Marshal.DestroyStructure(Ptr, LParam.GetType());
+                Marshal.FreeHGlobal(Ptr);
             }
             return Result;
         }
