@@ -871,7 +871,7 @@ public partial class TCustomClientDataSet : TDataSet
 			this.Data = Data;
 			if (!HitEOF)
 			{
-				DSBase.SetProp(DSProp.dspropDSISPARTIAL, 0u);
+				DSBase.SetProp(DSProp.dspropDSISPARTIAL, 1u);
 			}
 		}
 	}
