@@ -165,7 +165,7 @@ namespace Borland.Vcl
 					FEnd = 0;
 					for (int stop = ((Values != null?Values.Length:0)); FEnd < stop; )
 					{
-						GetIndexField(FEnd + 1).AssignValue(Values[FEnd]);
+						GetIndexField(FEnd).AssignValue(Values[FEnd]);
 						FEnd++;
 					}
 					FKeyBuffers[(int)(FKeyBuffer)].FieldCount = ((Values != null?Values.Length:0));
