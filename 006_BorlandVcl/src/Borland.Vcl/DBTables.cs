@@ -38,6 +38,7 @@ namespace Borland.Vcl
     
         internal void FinalizeNotify()
         {   
+            CallNotifyProcs();
             FreeHandle();
             FSessionList = null;
         }
