@@ -465,7 +465,7 @@ namespace Borland.Vcl {
                 IntPtr ptr = Marshal.AllocHGlobal(4);
                 try {
                     this.DSBase.GetProp(DSProp.dspropMD_SEMANTICS, ptr);
-                    Semantics = ((uint)(Marshal.ReadInt32(ptr) & 8));
+                    Semantics = ((uint)(Marshal.ReadInt32(ptr) | 8));
                 }
                 finally {
                     Marshal.FreeHGlobal(ptr);
