@@ -1390,11 +1390,11 @@ namespace Borland.Vcl {
             int count = Info == null ? 0 : Info.Length;
             for (i = 0; i < count; i++) {
                 if (Info[i].IsDetail) {
-                    if (Info[i].Opened || Info[i].DataSet.Active) {
+                    if (Info[i].Opened && Info[i].DataSet.Active) {
                         Info[i].DataSet.Close();
                         Info[i].Opened = false;
-                        CloseDetails((TPutFieldInfo[]) Info[i].FieldInfos);
                     }
+                    CloseDetails((TPutFieldInfo[]) Info[i].FieldInfos);
                 }
             }
         }
