@@ -315,7 +315,7 @@ namespace Borland.Vcl
       [MethodImpl(MethodImplOptions.Synchronized)]
       remove
       {
-        if (ReferenceEquals(get_OnDataRequest(), value))
+        if (get_OnDataRequest() == value)
           set_OnDataRequest(null);
       }
     }
@@ -354,7 +354,7 @@ namespace Borland.Vcl
       [MethodImpl(MethodImplOptions.Synchronized)]
       remove
       {
-        if (ReferenceEquals(get_BeforeApplyUpdates(), value))
+        if (get_BeforeApplyUpdates() == value)
           set_BeforeApplyUpdates(null);
       }
     }
@@ -393,7 +393,7 @@ namespace Borland.Vcl
       [MethodImpl(MethodImplOptions.Synchronized)]
       remove
       {
-        if (ReferenceEquals(get_AfterApplyUpdates(), value))
+        if (get_AfterApplyUpdates() == value)
           set_AfterApplyUpdates(null);
       }
     }
@@ -432,7 +432,7 @@ namespace Borland.Vcl
       [MethodImpl(MethodImplOptions.Synchronized)]
       remove
       {
-        if (ReferenceEquals(get_BeforeGetRecords(), value))
+        if (get_BeforeGetRecords() == value)
           set_BeforeGetRecords(null);
       }
     }
@@ -471,7 +471,7 @@ namespace Borland.Vcl
       [MethodImpl(MethodImplOptions.Synchronized)]
       remove
       {
-        if (ReferenceEquals(get_AfterGetRecords(), value))
+        if (get_AfterGetRecords() == value)
           set_AfterGetRecords(null);
       }
     }
@@ -510,7 +510,7 @@ namespace Borland.Vcl
       [MethodImpl(MethodImplOptions.Synchronized)]
       remove
       {
-        if (ReferenceEquals(get_BeforeRowRequest(), value))
+        if (get_BeforeRowRequest() == value)
           set_BeforeRowRequest(null);
       }
     }
@@ -549,7 +549,7 @@ namespace Borland.Vcl
       [MethodImpl(MethodImplOptions.Synchronized)]
       remove
       {
-        if (ReferenceEquals(get_AfterRowRequest(), value))
+        if (get_AfterRowRequest() == value)
           set_AfterRowRequest(null);
       }
     }
@@ -588,7 +588,7 @@ namespace Borland.Vcl
       [MethodImpl(MethodImplOptions.Synchronized)]
       remove
       {
-        if (ReferenceEquals(get_BeforeExecute(), value))
+        if (get_BeforeExecute() == value)
           set_BeforeExecute(null);
       }
     }
@@ -627,7 +627,7 @@ namespace Borland.Vcl
       [MethodImpl(MethodImplOptions.Synchronized)]
       remove
       {
-        if (ReferenceEquals(get_AfterExecute(), value))
+        if (get_AfterExecute() == value)
           set_AfterExecute(null);
       }
     }
@@ -666,7 +666,7 @@ namespace Borland.Vcl
       [MethodImpl(MethodImplOptions.Synchronized)]
       remove
       {
-        if (ReferenceEquals(get_BeforeGetParams(), value))
+        if (get_BeforeGetParams() == value)
           set_BeforeGetParams(null);
       }
     }
@@ -705,7 +705,7 @@ namespace Borland.Vcl
       [MethodImpl(MethodImplOptions.Synchronized)]
       remove
       {
-        if (ReferenceEquals(get_AfterGetParams(), value))
+        if (get_AfterGetParams() == value)
           set_AfterGetParams(null);
       }
     }
