@@ -330,7 +330,7 @@ namespace Borland.Vcl {
 
       }
 
-      var DataSets = new TObjectList();
+      var DataSets = new TObjectList(false);
       try {
         FSourceDS.GetDetailDataSets(DataSets);
         for (var I = 0; I < DataSets.Count; I++) {
@@ -377,6 +377,7 @@ namespace Borland.Vcl {
             if (!Variants.VarIsNull(VarProps) && !Variants.VarIsClear(VarProps) && Variants.VarIsArray(VarProps)) {
               LStream.Size = ((long)Variants.VarArrayHighBound(VarProps, 1));
               LStream.Write(VariantHelper.op_Implicit(VarProps), (int)LStream.Size);
+              LStream.Position = 0;
               VarProps = Variants.Null();
               var LReader = new TReader(LStream, 1024);
               try {
