@@ -690,6 +690,7 @@ namespace Borland.Vcl
             Open();
             int Result = 0;
             IntPtr Temp = IntPtr.Zero;
+            ushort Dummy;
             int ParamCount = (Params != null) ? Params.Count : 0;
             if ((ParamCount > 0))
             {
@@ -698,6 +699,10 @@ namespace Borland.Vcl
                 {
                     BDBTables.SetQueryParams(this, Temp, Params);
                     BDBTables.Check(BDE.DbiQExec(Temp, out Statement.Cursor));
+                    if ((Statement.Cursor == IntPtr.Zero && BDE.DbiGetProp(Temp, 393236, out Result, (ushort)4, out Dummy) != 0))
+                    {
+                        Result = 0;
+                    }
                 }
                 finally
                 {
@@ -710,11 +715,6 @@ namespace Borland.Vcl
             else
             {
                 BDBTables.Check(BDE.DbiQExecDirect(this.Handle, DBIQryLang.qrylangSQL, Statement.SQL, out Statement.Cursor));
-            }
-            ushort Dummy;
-            if ((Statement.Cursor == IntPtr.Zero && BDE.DbiGetProp(Temp, 393236, out Result, (ushort)4, out Dummy) != 0))
-            {
-                Result = 0;
             }
             return Result;
         }
