@@ -482,7 +482,8 @@ namespace Borland.Vcl
 			CheckDataSet();
 			if (FDataSetOpened)
 			{
-				FDSWriter.Reset();
+				if (FDSWriter != null)
+					FDSWriter.Reset();
 				DataSet.Close();
 				FDataSetOpened = false;
 			}
