@@ -205,7 +205,11 @@ namespace Elrevia.Vcl
 			if (IsNull)
 				Result = 0.0;
 			else
-				Result = (double)FData;
+			{
+				object TempData = default;
+				VarCast(ref TempData, FData, 5);
+				Result = (double)TempData;
+			}
 			return Result;
 		}
 
@@ -242,7 +246,7 @@ namespace Elrevia.Vcl
 					Result = bnt(typeof(DBConsts), "Elrevia.Vcl.DBConsts:STextFalse");
 			}
 			else
-				Result = (string)FData;
+				Result = VarToStr(FData);
 			return Result;
 		}
 
