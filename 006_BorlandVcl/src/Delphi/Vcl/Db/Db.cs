@@ -1248,7 +1248,7 @@ namespace Borland.Vcl
 
 		protected internal void SetAsGuid([In]Guid Value)
 		{
-			string S = Value.ToString();
+			string S = Value.ToString("B");
 			base.SetAsString(S);
 		}
 
