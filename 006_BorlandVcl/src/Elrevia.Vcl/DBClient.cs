@@ -234,7 +234,7 @@ namespace Elrevia.Vcl {
                     TDataSetState state = this.State;
                     if ((byte) state >= (byte) TDataSetState.dsBrowse) {
                         if (((byte) state < (byte) TDataSetState.dsSetKey) || (state == TDataSetState.dsCalcFields)) {
-                            pBuff = new IntPtr(pBuff.ToInt32() + this.FRecordSize + Field.Offset);
+                            pBuff = new IntPtr(pBuff.ToInt64() + this.FRecordSize + Field.Offset);
                             result = Marshal.ReadByte(pBuff) != 0;
                             if (result && (Buffer != IntPtr.Zero)) {
                                 var pBuff2 = pBuff;
@@ -561,7 +561,7 @@ namespace Elrevia.Vcl {
                 if (this.State == TDataSetState.dsCalcFields) buffer = this.CalcBuffer; 
                 else buffer = this.ActiveBuffer();
 
-                attr = ((TRecInfo)Marshal.PtrToStructure(new IntPtr(buffer.ToInt32() + this.FRecInfoOfs), typeof(TRecInfo))).Attribute;
+                attr = ((TRecInfo)Marshal.PtrToStructure(new IntPtr(buffer.ToInt64() + this.FRecInfoOfs), typeof(TRecInfo))).Attribute;
 
                 if ((attr & 8) != 0) result = TUpdateStatus.usModified;
                 else if ((attr & 2) != 0) result = TUpdateStatus.usDeleted;
