@@ -39,7 +39,7 @@ namespace Elrevia.Vcl
 					aDataSet = FReconcileDataSet;
 					Index = 0;
 					for (i = iLevels - 1, Index = 0; i >= Index; Index++) {
-						ChildDataSetField = ((TDataSetField) (aDataSet.Fields.FieldByNumber(Marshal.ReadInt32(piFieldIDs, Index))));
+						ChildDataSetField = ((TDataSetField) (aDataSet.Fields.FieldByNumber(Marshal.ReadInt32(piFieldIDs, (Index << 2)))));
 						aDataSet = ChildDataSetField.NestedDataSet as TCustomClientDataSet;
 					}
 					if (UpdateKind == TUpdateKind.ukDelete) {
