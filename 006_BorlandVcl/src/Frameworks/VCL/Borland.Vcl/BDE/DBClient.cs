@@ -57,7 +57,7 @@ namespace Borland.Vcl
 				byte[] buf = new byte[((int)(ParamLength - 4) < 0)?0:(int)(ParamLength - 4)];
 				if (ParamLength - 4 > 0 &&  buffer != null) Array.Copy(buffer, buf, (ParamLength - 4 < buffer.Length)?ParamLength - 4:buffer.Length);
 				buffer = buf;
-				System.Runtime.InteropServices.Marshal.Copy((System.IntPtr)(ParamBuffer.ToInt32() + 4), buffer, 0, (int)(ParamLength - 4));
+				System.Runtime.InteropServices.Marshal.Copy(System.IntPtr.Add(ParamBuffer, 4), buffer, 0, (int)(ParamLength - 4));
 				result = buffer;
 			}
 			else if (((ParamType == 1) 
@@ -326,7 +326,7 @@ namespace Borland.Vcl
 		}
 		protected internal override void InternalSetToRecord(nint Buffer)
 		{
-			InternalGotoBookmark((nint)((int)(Buffer) + FBookmarkOfs));
+			InternalGotoBookmark((nint)(Buffer + FBookmarkOfs));
 		}
 		protected internal override bool IsCursorOpen()
 		{
@@ -661,7 +661,7 @@ namespace Borland.Vcl
 		}
 		protected internal override void SetBookmarkFlag(nint Buffer, TBookmarkFlag Value)
 		{
-			nint P = (nint)((int)(Buffer) + FRecInfoOfs);
+			nint P = (nint)(Buffer + FRecInfoOfs);
 			TRecInfo recInfo = (TRecInfo)System.Runtime.InteropServices.Marshal.PtrToStructure(P, typeof(TRecInfo));
 			recInfo.BookmarkFlag = Value;
 			System.Runtime.InteropServices.Marshal.StructureToPtr(recInfo, P, false);
