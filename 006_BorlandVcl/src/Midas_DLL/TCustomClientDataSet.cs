@@ -617,7 +617,7 @@ namespace Elrevia.Vcl
 				{
 					if (Agg.InUse)
 					{
-						if (Marshal.ReadInt16(Buffer, FAggFieldsOfs + Agg.RecBufOfs) == 1)
+						if (Marshal.ReadByte(Buffer, FAggFieldsOfs + Agg.RecBufOfs) == 1)
 						{
 							Result = Elrevia.Vcl.Units.Variants.Null();
 						}
