@@ -1579,7 +1579,8 @@ namespace Borland.Vcl
 						break;
 					Next();
 				}
-				if (Eof)
+				Result = !Eof;
+				if (!Result)
 				{
 					First();
 					while (!Eof)
@@ -1589,7 +1590,6 @@ namespace Borland.Vcl
 						Next();
 					}
 				}
-				Result = !Eof;
 			}
 			finally
 			{
@@ -2313,8 +2313,6 @@ namespace Borland.Vcl
 				Db.DatabaseError(SqlConst.SEmptySQLStatement, this);
 			FirstTokenChar = 1;
 			TokenType = DBCommon.NextSQLToken(CommandText, ref FirstTokenChar, out Q, TSQLToken.stUnknown);
-			if (TokenType == TSQLToken.stSelect)
-				FSQLConnection.FSelectStatements += 1;
 			CheckStatement(false);
 			ConvertedCommand = GetQueryFromType();
 			FirstTokenChar = 1;
