@@ -599,7 +599,7 @@ namespace Borland.Vcl {
                                     break;
                                 }
                                 unchecked { I = ((I + 1)); }
-                                if ((I < HoldFormat.Length)) {
+                                if ((I <= HoldFormat.Length)) {
                                     Ch = HoldFormat[(I - 1)];
                                     if (((Ch != '"') 
                                                 && (Ch != '\''))) {
@@ -873,8 +873,8 @@ namespace Borland.Vcl {
         }
         
         private static string InternalDivide(string A, string B) {
-            if (TBcd.BlankArgument(A)) {
-                if (TBcd.BlankArgument(B)) {
+            if (TBcd.BlankArgument(B)) {
+                if (TBcd.BlankArgument(A)) {
                     if (((TBcd.CompareStrings(A, "") == 0) 
                                 || (TBcd.CompareStrings(A, "0") == 0))) {
                         return "0";
@@ -882,6 +882,9 @@ namespace Borland.Vcl {
                     else {
                         TBcd.BcdDivZeroError();
                     }
+                }
+                else {
+                    TBcd.BcdDivZeroError();
                 }
             }
             if ((TBcd.CompareStrings(B, "1") == 0)) {
@@ -1286,6 +1289,9 @@ namespace Borland.Vcl {
                 unchecked {
                     CommonPrecision = ((ushort)((CommonPrecision + 2)));
                 }
+            }
+            if (((CommonPrecision + ExtraDigits) <= 64)) {
+                CommonPrecision = ((ushort)((CommonPrecision + ExtraDigits)));
             }
             bcdOut1 = N1.Normalize(CommonPrecision, CommonScale);
             bcdOut1.Unique();
@@ -2424,7 +2430,7 @@ namespace Borland.Vcl {
         public static int op_IntDivide(TBcd Left, TBcd Right) {
             int Result;
             long Temp;
-            Temp = TBcd.ToInt64(Left / Right, false);
+            Temp = TBcd.ToInt64(Left / Right, true);
             if ((((ulong)((Temp + 2147483648))) > 4294967295)) {
                 throw new Borland.Delphi.ERangeError(Borland.Delphi.Units.System.LoadStr(typeof(Borland.Vcl.Units.SysConst), "Borland.Vcl.SysConst:SRangeError"));
             }
@@ -2480,7 +2486,7 @@ namespace Borland.Vcl {
         public static implicit operator TBcd(double AValue) {
             TBcd Result;
             Result = new TBcd();
-            Result = TBcd.Parse(AValue.ToString());
+            Result = TBcd.Parse(AValue.ToString("0." + new string('#', 64)));
             Result.Unique();
             return Result;
         }
