@@ -128,7 +128,7 @@ namespace Borland.Vcl
 
         protected internal override void SetAsFloat(double Value)
         {
-            SetAsInteger((int)checked((long)Math.Round(Value)));
+            SetAsInteger(checked((int)Math.Round(Value)));
         }
 
         protected internal override void SetAsInteger(int Value)
