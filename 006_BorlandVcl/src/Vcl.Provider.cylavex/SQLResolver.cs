@@ -84,7 +84,7 @@ namespace Borland.Vcl
 						
 						GenInsertSQLNestedBlock(this, Tree, Params, Tree.Delta.Fields[i], ref FieldLine, ref ParamLine);
 						
-						if (Tree.Delta.Fields[i].DataType >= TFieldType.ftOraBlob && Tree.Delta.Fields[i].DataType <= TFieldType.ftOraClob && !Borland.Vcl.Units.Provider.InformixLob) 
+						if (Tree.Delta.Fields[i].DataType >= TFieldType.ftOraBlob && Tree.Delta.Fields[i].DataType <= TFieldType.ftOraClob && UseFieldInUpdate(Tree.Delta.Fields[i]) && !Borland.Vcl.Units.Provider.InformixLob) 
 							++RetParams;
 						
 						++i;
