@@ -146,7 +146,7 @@ namespace Elrevia.Vcl
 					string s = this.DoGetMenuString(Menu, (uint)i, 1024);
 					byte[] tmp = Elrevia.Delphi.Units.System.BytesOf(s);
 					int sLen = tmp != null ? tmp.Length : 0;
-					if (pos + sLen + 4 > max) 
+					while (pos + sLen + 4 > max) 
 					{
 						max += max;
 						Array.Resize(ref result, max);
