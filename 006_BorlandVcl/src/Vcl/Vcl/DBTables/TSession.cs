@@ -381,7 +381,13 @@ namespace Elrevia.Vcl {
             if (FLockCount == 0) {
                 System.Threading.Monitor.Enter(Elrevia.Vcl.Units.DBTables.FCSect);
                 FLockCount ++;
-                MakeCurrent();
+                try {
+                    MakeCurrent();
+                }
+                catch (Exception) {
+                    UnlockSession();
+                    throw ;
+                }
             }
             else
                 FLockCount ++;
@@ -702,7 +708,7 @@ namespace Elrevia.Vcl {
                 GetConfigParams(Path, Node, ItemList);
                 int Changed = 0;
                 for (int I = 0; I <= ItemList.Count - 1; I ++) {
-                    int J = List.IndexOfName(ItemList[I]);
+                    int J = List.IndexOfName(ItemList[I].Split('=')[0]);
                     if (J >= 0)
                     {
                         ItemList.set_Strings(I, List.get_Strings(J));
