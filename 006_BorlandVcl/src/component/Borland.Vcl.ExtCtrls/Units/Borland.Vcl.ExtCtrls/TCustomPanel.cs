@@ -287,6 +287,8 @@ namespace Borland.Vcl
 				if (!Borland.Vcl.Units.Themes.ThemeServices().ThemesEnabled ||
 				  ((ControlStyle & TControlStyle.csParentBackground) == 0))
 					Borland.Vcl.Units.ExtCtrls.Frame3D(Canvas, ref FRect, Color, Color, BorderWidth);
+				else
+					Borland.Vcl.Units.Windows.InflateRect(ref FRect, -BorderWidth, -BorderWidth);
 				if (BevelInner != TBevelCut.bvNone)
 				{
 					GetBevelColors(ref TmpBevel, BevelInner);
