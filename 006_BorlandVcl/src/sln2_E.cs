@@ -94,7 +94,10 @@ namespace Borland.Vcl
         
         break;
       case '9':
-        
+        if ((NewChar < '0' || NewChar > '9') && NewChar != ' ')
+        {
+          Result = false;
+        }
         break;
       case 'A':
       case 'L':
