@@ -57,7 +57,14 @@ namespace Borland.Delphi
 
         public static MemberInfo MethodAddress(MetaClass Self, string AName)
         {
-            return Self.InstanceType.GetMethod(AName, AllMembers | BindingFlags.IgnoreCase);
+            foreach (MethodInfo vMethod in Self.InstanceType.GetMethods(AllMembers))
+            {
+                if (string.Compare(vMethod.Name, AName, StringComparison.OrdinalIgnoreCase) == 0)
+                {
+                    return vMethod;
+                }
+            }
+            return null;
         }
 
         public static string MethodName(MetaClass Self, MemberInfo ACode)
