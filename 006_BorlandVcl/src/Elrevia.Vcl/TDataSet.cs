@@ -3311,7 +3311,7 @@ namespace Elrevia.Vcl
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add { set_BeforeOpen(value); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { if (object.ReferenceEquals(get_BeforeOpen(), value)) set_BeforeOpen(null); }
+			remove { if (get_BeforeOpen() == value) set_BeforeOpen(null); }
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -3332,7 +3332,7 @@ namespace Elrevia.Vcl
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add { set_AfterOpen(value); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { if (object.ReferenceEquals(get_AfterOpen(), value)) set_AfterOpen(null); }
+			remove { if (get_AfterOpen() == value) set_AfterOpen(null); }
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -3353,7 +3353,7 @@ namespace Elrevia.Vcl
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add { set_BeforeClose(value); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { if (object.ReferenceEquals(get_BeforeClose(), value)) set_BeforeClose(null); }
+			remove { if (get_BeforeClose() == value) set_BeforeClose(null); }
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -3374,7 +3374,7 @@ namespace Elrevia.Vcl
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add { set_AfterClose(value); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { if (object.ReferenceEquals(get_AfterClose(), value)) set_AfterClose(null); }
+			remove { if (get_AfterClose() == value) set_AfterClose(null); }
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -3395,7 +3395,7 @@ namespace Elrevia.Vcl
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add { set_BeforeInsert(value); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { if (object.ReferenceEquals(get_BeforeInsert(), value)) set_BeforeInsert(null); }
+			remove { if (get_BeforeInsert() == value) set_BeforeInsert(null); }
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -3416,7 +3416,7 @@ namespace Elrevia.Vcl
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add { set_AfterInsert(value); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { if (object.ReferenceEquals(get_AfterInsert(), value)) set_AfterInsert(null); }
+			remove { if (get_AfterInsert() == value) set_AfterInsert(null); }
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -3437,7 +3437,7 @@ namespace Elrevia.Vcl
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add { set_BeforeEdit(value); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { if (object.ReferenceEquals(get_BeforeEdit(), value)) set_BeforeEdit(null); }
+			remove { if (get_BeforeEdit() == value) set_BeforeEdit(null); }
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -3458,7 +3458,7 @@ namespace Elrevia.Vcl
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add { set_AfterEdit(value); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { if (object.ReferenceEquals(get_AfterEdit(), value)) set_AfterEdit(null); }
+			remove { if (get_AfterEdit() == value) set_AfterEdit(null); }
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -3479,7 +3479,7 @@ namespace Elrevia.Vcl
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add { set_BeforePost(value); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { if (object.ReferenceEquals(get_BeforePost(), value)) set_BeforePost(null); }
+			remove { if (get_BeforePost() == value) set_BeforePost(null); }
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -3500,7 +3500,7 @@ namespace Elrevia.Vcl
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add { set_AfterPost(value); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { if (object.ReferenceEquals(get_AfterPost(), value)) set_AfterPost(null); }
+			remove { if (get_AfterPost() == value) set_AfterPost(null); }
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -3521,7 +3521,7 @@ namespace Elrevia.Vcl
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add { set_BeforeCancel(value); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { if (object.ReferenceEquals(get_BeforeCancel(), value)) set_BeforeCancel(null); }
+			remove { if (get_BeforeCancel() == value) set_BeforeCancel(null); }
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -3542,7 +3542,7 @@ namespace Elrevia.Vcl
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add { set_AfterCancel(value); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { if (object.ReferenceEquals(get_AfterCancel(), value)) set_AfterCancel(null); }
+			remove { if (get_AfterCancel() == value) set_AfterCancel(null); }
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -3563,7 +3563,7 @@ namespace Elrevia.Vcl
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add { set_BeforeDelete(value); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { if (object.ReferenceEquals(get_BeforeDelete(), value)) set_BeforeDelete(null); }
+			remove { if (get_BeforeDelete() == value) set_BeforeDelete(null); }
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -3584,7 +3584,7 @@ namespace Elrevia.Vcl
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add { set_AfterDelete(value); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { if (object.ReferenceEquals(get_AfterDelete(), value)) set_AfterDelete(null); }
+			remove { if (get_AfterDelete() == value) set_AfterDelete(null); }
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -3605,7 +3605,7 @@ namespace Elrevia.Vcl
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add { set_BeforeScroll(value); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { if (object.ReferenceEquals(get_BeforeScroll(), value)) set_BeforeScroll(null); }
+			remove { if (get_BeforeScroll() == value) set_BeforeScroll(null); }
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -3626,7 +3626,7 @@ namespace Elrevia.Vcl
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add { set_AfterScroll(value); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { if (object.ReferenceEquals(get_AfterScroll(), value)) set_AfterScroll(null); }
+			remove { if (get_AfterScroll() == value) set_AfterScroll(null); }
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -3647,7 +3647,7 @@ namespace Elrevia.Vcl
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add { set_BeforeRefresh(value); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { if (object.ReferenceEquals(get_BeforeRefresh(), value)) set_BeforeRefresh(null); }
+			remove { if (get_BeforeRefresh() == value) set_BeforeRefresh(null); }
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -3668,7 +3668,7 @@ namespace Elrevia.Vcl
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add { set_AfterRefresh(value); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { if (object.ReferenceEquals(get_AfterRefresh(), value)) set_AfterRefresh(null); }
+			remove { if (get_AfterRefresh() == value) set_AfterRefresh(null); }
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -3689,7 +3689,7 @@ namespace Elrevia.Vcl
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add { set_OnCalcFields(value); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { if (object.ReferenceEquals(get_OnCalcFields(), value)) set_OnCalcFields(null); }
+			remove { if (get_OnCalcFields() == value) set_OnCalcFields(null); }
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -3710,7 +3710,7 @@ namespace Elrevia.Vcl
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add { set_OnDeleteError(value); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { if (object.ReferenceEquals(get_OnDeleteError(), value)) set_OnDeleteError(null); }
+			remove { if (get_OnDeleteError() == value) set_OnDeleteError(null); }
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -3731,7 +3731,7 @@ namespace Elrevia.Vcl
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add { set_OnEditError(value); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { if (object.ReferenceEquals(get_OnEditError(), value)) set_OnEditError(null); }
+			remove { if (get_OnEditError() == value) set_OnEditError(null); }
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -3752,7 +3752,7 @@ namespace Elrevia.Vcl
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add { set_OnFilterRecord(value); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { if (object.ReferenceEquals(get_OnFilterRecord(), value)) set_OnFilterRecord(null); }
+			remove { if (get_OnFilterRecord() == value) set_OnFilterRecord(null); }
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -3773,7 +3773,7 @@ namespace Elrevia.Vcl
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add { set_OnNewRecord(value); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { if (object.ReferenceEquals(get_OnNewRecord(), value)) set_OnNewRecord(null); }
+			remove { if (get_OnNewRecord() == value) set_OnNewRecord(null); }
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -3794,7 +3794,7 @@ namespace Elrevia.Vcl
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add { set_OnPostError(value); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { if (object.ReferenceEquals(get_OnPostError(), value)) set_OnPostError(null); }
+			remove { if (get_OnPostError() == value) set_OnPostError(null); }
 		}
 
 		[return: TComponentName]

@@ -371,7 +371,7 @@ namespace Elrevia.Vcl
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				if (object.ReferenceEquals(this.get_OnChange(), value))
+				if (this.get_OnChange() == value)
 					this.set_OnChange(null);
 			}
 			

@@ -1184,7 +1184,7 @@ namespace Borland.Vcl
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				if (object.ReferenceEquals(this.get_OnLogin(), value))
+				if (this.get_OnLogin() == value)
 				{
 					this.set_OnLogin(null);
 				}
