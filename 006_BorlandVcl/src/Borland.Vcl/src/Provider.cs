@@ -575,7 +575,7 @@ namespace Borland.Vcl {
                 TObjectList DetailDataSets;
                 TPutFieldInfo[] Result = null;
                 LocalIdx = 1;
-                DetailDataSets = new TObjectList();
+                DetailDataSets = new TObjectList(false);
                 try {
                     ADataSet.GetDetailDataSets(DetailDataSets);
                     Result = new TPutFieldInfo[ADataSet.FieldCount + DetailDataSets.Count];
@@ -599,7 +599,7 @@ namespace Borland.Vcl {
                 int i;
                 int count;
                 TObjectList DetailDataSets;
-                DetailDataSets = new TObjectList();
+                DetailDataSets = new TObjectList(false);
                 try {
                     ADataSet.GetDetailDataSets(DetailDataSets);
                     count = ADataSet.FieldCount;

@@ -914,7 +914,7 @@ namespace Borland.Vcl
 			if (DefaultFields)
 				DestroyFields();
 			FreeBuffers();
-			TObjectList DetailList = new TObjectList();
+			TObjectList DetailList = new TObjectList(false);
 			try
 			{
 				GetDetailDataSets(DetailList);
