@@ -788,10 +788,10 @@ namespace WinForm
         {
             if (System.Windows.Forms.MessageBox.Show("是否删除该学生信息？", "提示", MessageBoxButtons.OKCancel, MessageBoxIcon.Information) == DialogResult.OK)
             {
-                DataTable table1 = this.dsStu1.Tables["Student"];
+                DataTable students = this.dsStu1.Tables["Student"];
                 if (this.myBind.Position >= 0)
                 {
-                    table1.DefaultView[this.myBind.Position].Delete();
+                    students.DefaultView[this.myBind.Position].Delete();
                 }
             }
         }
@@ -844,36 +844,36 @@ namespace WinForm
 
         private void btnSearch_Click(object sender, EventArgs e)
         {
-            string text1 = null;
+            string sql = null;
             string key = this.txtKey.Text.Replace("'", "''");
             if (this.rbStuID.Checked)
             {
-                text1 = "SELECT * FROM Student WHERE ID LIKE '%" + key + "%'";
+                sql = "SELECT * FROM Student WHERE ID LIKE '%" + key + "%'";
             }
             else
             {
                 if (this.rbStuName.Checked)
                 {
-                    text1 = "SELECT * FROM Student WHERE Name LIKE '%" + key + "%'";
+                    sql = "SELECT * FROM Student WHERE Name LIKE '%" + key + "%'";
                 }
                 else
                 {
                     if (this.rbStuDorm.Checked)
                     {
-                        text1 = "SELECT * FROM Student WHERE Dorm LIKE '%" + key + "%'";
+                        sql = "SELECT * FROM Student WHERE Dorm LIKE '%" + key + "%'";
                     }
                 }
             }
-            this.daStu.SelectCommand.CommandText = text1;
+            this.daStu.SelectCommand.CommandText = sql;
             this.StuDataBinding();
         }
 
         private void btnSelCls_Click(object sender, EventArgs e)
         {
-            SelClass.frmSelClass class1 = new SelClass.frmSelClass();
-            if (class1.ShowDialog() == DialogResult.OK)
+            SelClass.frmSelClass selClass = new SelClass.frmSelClass();
+            if (selClass.ShowDialog() == DialogResult.OK)
             {
-                this.txtClsID.Text = class1.ReturnValue;
+                this.txtClsID.Text = selClass.ReturnValue;
                 this.txtClsID.DataBindings["Text"].WriteValue();
             }
         }
@@ -884,8 +884,8 @@ namespace WinForm
             try
             {
                 this.myBind.EndCurrentEdit();
-                int num1 = this.daStu.Update(this.dsStu1.Tables["Student"]);
-                System.Windows.Forms.MessageBox.Show(num1.ToString() + "条信息更新成功！");
+                int rows = this.daStu.Update(this.dsStu1.Tables["Student"]);
+                System.Windows.Forms.MessageBox.Show(rows.ToString() + "条信息更新成功！");
             }
             catch (Exception exception)
             {
@@ -901,15 +901,15 @@ namespace WinForm
 
         internal void AdminSetRelation()
         {
-            DataTable table1 = this.dsAdmin1.Tables["Department"];
-            DataTable table2 = this.dsAdmin1.Tables["Class"];
-            this.daDep.Fill(table1);
-            this.daCls.Fill(table2);
-            DataColumn column1 = table1.Columns["ID"];
-            DataColumn column2 = table2.Columns["DepID"];
-            DataRelation relation1 = new DataRelation("DepartmentClass", column1, column2);
+            DataTable departments = this.dsAdmin1.Tables["Department"];
+            DataTable classes = this.dsAdmin1.Tables["Class"];
+            this.daDep.Fill(departments);
+            this.daCls.Fill(classes);
+            DataColumn departmentID = departments.Columns["ID"];
+            DataColumn classDepID = classes.Columns["DepID"];
+            DataRelation relation = new DataRelation("DepartmentClass", departmentID, classDepID);
             this.dsAdmin1.Relations.Clear();
-            this.dsAdmin1.Relations.Add(relation1);
+            this.dsAdmin1.Relations.Add(relation);
             this.dgDep.DataSource = this.dsAdmin1;
             this.dgDep.DataMember = "Department";
             this.dgCls.DataSource = this.dsAdmin1;
@@ -940,31 +940,31 @@ namespace WinForm
         {
             this.dsStu1.Tables.Clear();
             this.daStu.Fill(this.dsStu1, "Student");
-            DataTable table1 = this.dsStu1.Tables["Student"];
-            this.dgStu.DataSource = table1;
+            DataTable students = this.dsStu1.Tables["Student"];
+            this.dgStu.DataSource = students;
             this.txtStuID.DataBindings.Clear();
-            this.txtStuID.DataBindings.Add("Text", table1, "ID");
+            this.txtStuID.DataBindings.Add("Text", students, "ID");
             this.txtStuName.DataBindings.Clear();
-            this.txtStuName.DataBindings.Add("Text", table1, "Name");
+            this.txtStuName.DataBindings.Add("Text", students, "Name");
             this.dtpBirth.DataBindings.Clear();
-            this.dtpBirth.DataBindings.Add("Value", table1, "Birth");
+            this.dtpBirth.DataBindings.Add("Value", students, "Birth");
             this.txtClsID.DataBindings.Clear();
-            this.txtClsID.DataBindings.Add("Text", table1, "ClsID");
+            this.txtClsID.DataBindings.Add("Text", students, "ClsID");
             this.txtDorm.DataBindings.Clear();
-            this.txtDorm.DataBindings.Add("Text", table1, "Dorm");
-            this.myBind = this.BindingContext[table1];
+            this.txtDorm.DataBindings.Add("Text", students, "Dorm");
+            this.myBind = this.BindingContext[students];
         }
 
         private void txtClsID_TextChanged(object sender, EventArgs e)
         {
             this.BdpConnection1.Open();
-            BdpCommand command1 = new BdpCommand();
-            command1.Connection = this.BdpConnection1;
-            command1.CommandText = "SELECT Department.Name FROM Class Inner Join Department ON Class.DepID=Department.ID WHERE Class.ID='" + this.txtClsID.Text.Replace("'", "''") + "'";
-            BdpDataReader reader1 = command1.ExecuteReader();
-            if (reader1.Read())
+            BdpCommand command = new BdpCommand();
+            command.Connection = this.BdpConnection1;
+            command.CommandText = "SELECT Department.Name FROM Class Inner Join Department ON Class.DepID=Department.ID WHERE Class.ID='" + this.txtClsID.Text.Replace("'", "''") + "'";
+            BdpDataReader reader = command.ExecuteReader();
+            if (reader.Read())
             {
-                this.txtDepName.Text = reader1.GetString(0);
+                this.txtDepName.Text = reader.GetString(0);
             }
             else
             {
