@@ -20,9 +20,7 @@ namespace LoginPage {
     protected System.Web.UI.WebControls.TextBox txtPassword;
     
     private void Button1_Click(object sender, System.EventArgs e) {
-      HttpResponse H;
-      H = this.Response;
-      H.Redirect("Regist.aspx");
+      this.Response.Redirect("Regist.aspx");
     }
     
     private void Button2_Click(object sender, System.EventArgs e) {
@@ -31,9 +29,9 @@ namespace LoginPage {
       System.Data.SqlClient.SqlCommand SqlCommand1;
       System.String cust;
       System.String pwd;
-      System.String sql;
-      sql = ConfigurationSettings.AppSettings["ConnectionString"];
-      SqlConnection1 = new System.Data.SqlClient.SqlConnection(sql);
+      System.String strConnection;
+      strConnection = ConfigurationSettings.AppSettings["ConnectionString"];
+      SqlConnection1 = new System.Data.SqlClient.SqlConnection(strConnection);
       if (string.CompareOrdinal(txtAdmin.Text, "") == 0) {
         base.Response.Write("用户名为空!");
         return;

@@ -26,9 +26,7 @@ namespace Regist {
     protected System.Web.UI.WebControls.Button Button2;
 
     private void Button2_Click(object sender, System.EventArgs e) {
-      HttpResponse H;
-      H = Response;
-      H.Redirect("Default.aspx");
+      Response.Redirect("Default.aspx");
     }
 
     private void Button1_Click(object sender, System.EventArgs e) {
