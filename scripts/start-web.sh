@@ -4,9 +4,9 @@
 set -e
 cd "$(dirname "$0")/.."
 ROOT=$(pwd)
-dotnet build 001_WebForm1/src/WebForm1/WebForm1.csproj
-dotnet build 007_Borland/store.csproj
-APPS="/HelloWorld:$ROOT/001_WebForm1/src/WebService1,/WebForm1:$ROOT/001_WebForm1/src/WebForm1,/store:$ROOT/007_Borland/src/store"
+dotnet build WebForm1/WebForm1.csproj
+dotnet build store/store.csproj
+APPS="/HelloWorld:$ROOT/WebService1,/WebForm1:$ROOT/WebForm1,/store:$ROOT/store/src/store"
 pkill -f fastcgi-mono-server4 || true
 [ -f /run/delphi-nginx.pid ] && nginx -c "$ROOT/web/nginx.conf" -s quit 2>/dev/null || true
 nginx -s quit 2>/dev/null || true
