@@ -8,6 +8,6 @@ if ! mysqladmin ping >/dev/null 2>&1; then
   (setsid mysqld_safe >/dev/null 2>&1 &)
   for i in $(seq 1 60); do mysqladmin ping >/dev/null 2>&1 && break; sleep 1; done
 fi
-for schema in 003_Admin/src/PrjManage/StuManage.sql 004_Borland/src/InfoManagement/InfoManagement.sql store/src/store/store.sql; do
+for schema in PrjManage/src/PrjManage/StuManage.sql InfoManagement/src/InfoManagement/InfoManagement.sql store/src/store/store.sql; do
   mysql < "$schema"
 done

@@ -5,18 +5,18 @@ cd "$(dirname "$0")/.."
 bash scripts/install.sh
 case "$1" in
   XmlReader)
-    dotnet build 005_Assets/XmlReader.csproj
-    exec mono 005_Assets/bin/Debug/XmlReader.exe ;;
+    dotnet build XmlReader/XmlReader.csproj
+    exec mono XmlReader/bin/Debug/XmlReader.exe ;;
   PrjManage)
     bash scripts/start-db.sh
     export BDP_HOSTNAME=${BDP_HOSTNAME:-localhost}
-    dotnet build 003_Admin/PrjManage.csproj
-    exec mono 003_Admin/bin/Debug/PrjManage.exe ;;
+    dotnet build PrjManage/PrjManage.csproj
+    exec mono PrjManage/bin/Debug/PrjManage.exe ;;
   InfoManagement)
     bash scripts/start-db.sh
     export BDP_HOSTNAME=${BDP_HOSTNAME:-localhost}
-    dotnet build 004_Borland/InfoManagement.csproj
-    exec mono 004_Borland/bin/Debug/InfoManagement.exe ;;
+    dotnet build InfoManagement/InfoManagement.csproj
+    exec mono InfoManagement/bin/Debug/InfoManagement.exe ;;
   web)
     bash scripts/start-db.sh
     bash scripts/start-tds.sh
