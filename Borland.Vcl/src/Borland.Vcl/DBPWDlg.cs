@@ -1,52 +1,120 @@
+using System;
 using System.ComponentModel;
-using System.Drawing;
-using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
+using System.Runtime.CompilerServices;
 using Borland.Delphi;
-using Borland.Delphi.Units;
-using Borland.Vcl.Win;
-using Borland.Vcl.Design;
-namespace Borland.Vcl.Units
+using Borland.Vcl;
+
+namespace Borland.Vcl
 {
-	public sealed class DBPWDlg
+	[TUnitName("Borland.Vcl.DBPWDlg")]
+	public class TPasswordDialog : TForm
 	{
-		static DBPWDlg()
-		{
-			RuntimeHelpers.RunClassConstructor(typeof(global::Borland.Delphi.Units.System).TypeHandle);
-			RuntimeHelpers.RunClassConstructor(typeof(Windows).TypeHandle);
-			RuntimeHelpers.RunClassConstructor(typeof(Classes).TypeHandle);
-			RuntimeHelpers.RunClassConstructor(typeof(Graphics).TypeHandle);
-			RuntimeHelpers.RunClassConstructor(typeof(Forms).TypeHandle);
-			RuntimeHelpers.RunClassConstructor(typeof(Controls).TypeHandle);
-			RuntimeHelpers.RunClassConstructor(typeof(StdCtrls).TypeHandle);
-			RuntimeHelpers.RunClassConstructor(typeof(Db).TypeHandle);
-			DBPWDlg.UnitInitialization();
-		}
+		public TGroupBox GroupBox1;
 
-		public static bool PasswordDialog([In] IDBSession ASession)
+		public TEdit Edit;
+
+		public TButton AddButton;
+
+		public TButton RemoveButton;
+
+		public TButton RemoveAllButton;
+
+		public TButton OKButton;
+
+		public TButton CancelButton;
+
+		internal bool PasswordAdded;
+
+		internal IDBSession FSession;
+
+		public void EditChange(object Sender)
 		{
-			TPasswordDialog F = new TPasswordDialog((Component)Forms.Application);
-			bool result;
-			try
+			bool enabled = Borland.Delphi.Units.System.bpe(this.Edit.Text, "") != 0;
+			this.AddButton.Enabled = enabled;
+			this.RemoveButton.Enabled = enabled;
+			TButton okButton = this.OKButton;
+			bool enabled2;
+			if (!enabled && !this.PasswordAdded)
 			{
-				F.FSession = ASession;
-				result = (F.ShowModal() == 1);
+				enabled2 = false;
 			}
-			finally
+			else
 			{
-				F.Free();
+				enabled2 = true;
 			}
-			return result;
+			okButton.Enabled = enabled2;
 		}
 
-		public static void UnitInitialization()
+		public void AddButtonClick(object Sender)
 		{
-			Db.PasswordDialog = new ga(DBPWDlg.PasswordDialog);
+			this.FSession.AddPassword(this.Edit.Text);
+			this.PasswordAdded = true;
+			this.Edit.Clear();
+			this.Edit.SetFocus();
 		}
 
-		private class UnitTypes
+		public void RemoveButtonClick(object Sender)
 		{
-			private TPasswordDialog TPasswordDialog;
+			this.FSession.RemovePassword(this.Edit.Text);
+			this.Edit.Clear();
+			this.Edit.SetFocus();
+		}
+
+		public void RemoveAllButtonClick(object Sender)
+		{
+			this.FSession.RemoveAllPasswords();
+			this.Edit.SetFocus();
+		}
+
+		public void OKButtonClick(object Sender)
+		{
+			this.FSession.AddPassword(this.Edit.Text);
+		}
+
+		public TPasswordDialog(Component AOwner) : base(AOwner)
+		{
+		}
+
+		[TIdentifier("CreateNew")]
+		public TPasswordDialog(Component AOwner, [DefaultParameterValue(0)] int Dummy, [In] [DefaultParameterValue((aar)0)] aar d) : base(AOwner, Dummy, d)
+		{
+		}
+
+		[CLSCompliantAttribute(false)]
+		[ComVisibleAttribute(false)]
+		public class MetaTPasswordDialog : TForm.no
+		{
+			public static TPasswordDialog.MetaTPasswordDialog Instance;
+
+			static MetaTPasswordDialog()
+			{
+				TPasswordDialog.MetaTPasswordDialog.Instance = new TPasswordDialog.MetaTPasswordDialog();
+				RuntimeHelpers.RunClassConstructor(typeof(TPasswordDialog).TypeHandle);
+			}
+
+			public MetaTPasswordDialog()
+			{
+				this.FInstanceTypeHandle = typeof(TPasswordDialog).TypeHandle;
+				this.FClassParent = TForm.no.bba;
+			}
+
+			public override object __n44d8890f883820620ec58307(Component AOwner)
+			{
+				object result = new TPasswordDialog(AOwner);
+				return result;
+			}
+
+			public override object __n031d950c2947446590b0e203(Component AOwner, [DefaultParameterValue(0)] int Dummy, [In] [DefaultParameterValue((aar)0)] aar d)
+			{
+				object result = new TPasswordDialog(AOwner, Dummy, d);
+				return result;
+			}
+		}
+
+		static TPasswordDialog()
+		{
+			RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.DBPWDlg).TypeHandle);
 		}
 	}
 }
