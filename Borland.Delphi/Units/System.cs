@@ -31,7 +31,7 @@ namespace Borland.Delphi.Units
             new ushort[]{31,28,31,30,31,30,31,31,30,31,30,31},
             new ushort[]{31,29,31,30,31,30,31,31,30,31,30,31}};
 
-        public static int RandSeed = new int(); // 0
+        public static int RandSeed = 0;
 
         internal static Thread LMainThread;
         internal static int LastRandSeed = -1;
@@ -159,7 +159,7 @@ namespace Borland.Delphi.Units
             int result = 0;
             if (Dest != null)
             {
-                result = Dest ?.Length?? 0;
+                result = Dest.Length;
             }
             return result;
         }
