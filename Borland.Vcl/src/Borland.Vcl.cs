@@ -403,7 +403,7 @@ namespace Borland.Vcl
                 {
                     if (LoginParams.IndexOf(this.FParams.get_Strings(i)) <= (-1))
                     {
-                        System.String Name = FParams[i];
+                        System.String Name = FParams.get_Names(i);
                         if (SysUtils.CompareText(Name, "PASSWORD") == 0)
                         {
                             LoginParams.Add(SysUtils.Format("%s=%s", new System.Object[]
