@@ -1618,7 +1618,7 @@ namespace Borland.Vcl
         public int Execute([In]string SQL, TParams Params)
         {
             int Result;
-            Variant RecordsAffected = Borland.Vcl.Units.Variants.Null();
+            Variant RecordsAffected = null;
             Result = this.Execute(SQL, Params, ref RecordsAffected);
             if (RecordsAffected != null)
                 Borland.Delphi.TObjectHelper.Free(RecordsAffected);
