@@ -345,7 +345,7 @@ namespace Borland.Vcl
 
         internal string GetFDriverRegistryFile()
         {
-            if (0 == System.String.CompareOrdinal(FDriverRegistryFile, ""))
+            if (System.String.IsNullOrEmpty(FDriverRegistryFile))
             {
                 FDriverRegistryFile = Borland.Vcl.Units.SqlExpr.GetDriverRegistryFile((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) !=
                                                             0);
@@ -379,7 +379,7 @@ namespace Borland.Vcl
         internal string GetLibraryName()
         {
             string Result = FLibraryName;
-            if (0 == System.String.CompareOrdinal(Result, ""))
+            if (System.String.IsNullOrEmpty(Result))
             {
                 if (
                     FLoadParamsOnConnect || (TComponentHelper.get_ComponentState(this) & TComponentState.csLoading) != 0
@@ -459,7 +459,7 @@ namespace Borland.Vcl
         internal string GetVendorLib()
         {
             string Result = FVendorLib;
-            if (0 == System.String.CompareOrdinal(Result, ""))
+            if (System.String.IsNullOrEmpty(Result))
             {
                 if (
                     FLoadParamsOnConnect || (TComponentHelper.get_ComponentState(this) & TComponentState.csLoading) != 0
