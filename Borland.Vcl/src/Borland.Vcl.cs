@@ -1733,33 +1733,58 @@ namespace Borland.Vcl
                 FSelectStatements = (FSelectStatements + 1);
             }
             Conn = GetConnectionForStatement();
-            if (DBXpress.ISQLConnection_getSQLCommand(Conn.FISQLConnection, out Stmt) == 0)
+            try
             {
-                if (0 != System.String.CompareOrdinal(FParams.get_Values("RowsetSize"), ""))
+                if (DBXpress.ISQLConnection_getSQLCommand(Conn.FISQLConnection, out Stmt) == 0)
                 {
                     try
                     {
-                        I = SysUtils.StrToInt(SysUtils.Trim(FParams.get_Values("RowsetSize")));
+                        if (0 != System.String.CompareOrdinal(FParams.get_Values("RowsetSize"), ""))
+                        {
+                            try
+                            {
+                                I = SysUtils.StrToInt(SysUtils.Trim(FParams.get_Values("RowsetSize")));
+                            }
+                            catch (Exception)
+                            {
+                                I = 20;
+                            }
+                        }
+                        DBXpress.ISQLCommand_SetOption(Stmt, TSQLCommandOption.eCommRowsetSize, I);
+                        pt = DBXpress.ISQLCommand_executeImmediate(Stmt, SQL, ref Cursor);
+                        if (pt == DBXERR_NONE)
+                        {
+                            pt = DBXpress.ISQLCommand_getRowsAffected(Stmt, ref RowsAffected);
+                            Result = (Int32)RowsAffected;
+                            if (Cursor == IntPtr.Zero)
+                            {
+                                DBXpress.ISQLCommand_close(Stmt);
+                            }
+                        }
+                        if (pt != DBXERR_NONE)
+                        {
+                            SQLError(pt, TSQLExceptionType.exceptCommand, Stmt);
+                        }
                     }
-                    catch (Exception)
+                    finally
                     {
-                        I = 20;
+                        if (Cursor != IntPtr.Zero)
+                        {
+                            DBXpress.ISQLCursor_release(Cursor);
+                        }
+                        DBXpress.ISQLCommand_release(Stmt);
                     }
                 }
-                DBXpress.ISQLCommand_SetOption(Stmt, TSQLCommandOption.eCommRowsetSize, I);
-                pt = DBXpress.ISQLCommand_executeImmediate(Stmt, SQL, ref Cursor);
-                if (pt == DBXERR_NONE)
+            }
+            finally
+            {
+                if ((Token == TSQLToken.stSelect) && (FSelectStatements > 0))
                 {
-                    pt = DBXpress.ISQLCommand_getRowsAffected(Stmt, ref RowsAffected);
-                    Result = (Int32)RowsAffected;
-                    if (Cursor == IntPtr.Zero)
-                    {
-                        DBXpress.ISQLCommand_close(Stmt);
-                    }
+                    FSelectStatements = (FSelectStatements - 1);
                 }
-                if (pt != DBXERR_NONE)
+                if (Conn != this)
                 {
-                    SQLError(pt, TSQLExceptionType.exceptCommand, Stmt);
+                    Borland.Delphi.TObjectHelper.Free(Conn);
                 }
             }
             return Result;
