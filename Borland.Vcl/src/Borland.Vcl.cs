@@ -1195,12 +1195,12 @@ namespace Borland.Vcl
                                 StrList.BeginUpdate();
                                 StrList.Duplicates = TDuplicates.dupIgnore;
                                 StrList.CaseSensitive = false;
+                                StrList.Sorted = true;
                                 while (Schema.Eof == false)
                                 {
                                     StrList.Add(FName.AsString);
                                     Schema.Next();
                                 }
-                                StrList.Sorted = true;
                             }
                             finally
                             {
