@@ -2308,11 +2308,11 @@ namespace Borland.Vcl
 
 		protected internal void SetOnUpdateError(TUpdateErrorEvent UpdateEvent)
 		{
+			this.FOnUpdateError = UpdateEvent;
 			if (this.Active)
 			{
 				this.SetupCallBack(this.UpdateCallbackRequired());
 			}
-			this.FOnUpdateError = UpdateEvent;
 		}
 
 		protected internal override void SetRecNo(int Value)
