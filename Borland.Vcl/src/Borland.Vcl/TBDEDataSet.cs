@@ -3671,7 +3671,7 @@ namespace Borland.Vcl
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				if ((object)this.get_OnUpdateError() == (object)value)
+				if (this.get_OnUpdateError() == value)
 				{
 					this.set_OnUpdateError(null);
 				}
@@ -3702,7 +3702,7 @@ namespace Borland.Vcl
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				if ((object)this.get_OnUpdateRecord() == (object)value)
+				if (this.get_OnUpdateRecord() == value)
 				{
 					this.set_OnUpdateRecord(null);
 				}
