@@ -579,7 +579,7 @@ namespace Elrevia.Vcl
 					Marshal.WriteInt64(Buffer, BitConverter.DoubleToInt64Bits(GetAsFloat()));
 					break;
 				case TFieldType.ftBCD:
-					Marshal.Copy(TBcd.ToBytes(AsFMTBCD), 0, Buffer, 34);
+					Marshal.Copy(TBcd.ToBytes((TBcd)AsBCD), 0, Buffer, 34);
 					break;
 				case TFieldType.ftDate:
 					var ATimeStamp = DateTimeToTimeStamp(AsDateTime);
