@@ -716,6 +716,17 @@ namespace Borland.Vcl
             {
                 BDBTables.Check(BDE.DbiQExecDirect(this.Handle, DBIQryLang.qrylangSQL, Statement.SQL, out Statement.Cursor));
             }
+            if (Statement.Cursor != IntPtr.Zero)
+            {
+                if (Cursor != IntPtr.Zero)
+                {
+                    Marshal.WriteIntPtr(Cursor, Statement.Cursor);
+                }
+                else
+                {
+                    BDE.DbiCloseCursor(ref Statement.Cursor);
+                }
+            }
             return Result;
         }
 
