@@ -16,7 +16,8 @@ namespace Tests
 
         public StoreTests()
         {
-            Db.Exec("store", "DELETE FROM Customers", "INSERT INTO Customers (FullName, EmailAddress, Password) VALUES ('李四', 'l@example.com', 'secret')");
+            // 李四's password, secret, as Regist stores it: a salt, then its PBKDF2-SHA256 hash.
+            Db.Exec("store", "DELETE FROM Customers", "INSERT INTO Customers (FullName, EmailAddress, Password) VALUES ('李四', 'l@example.com', 'RQuHqrp2oyvLQHM1Ar8Jgm6JqgCHXlNbN6bmyHYrDD4SyhJZSeNFynaXTbMbkbKe')");
         }
 
         HttpWebResponse Send(string page, string form)
@@ -71,7 +72,8 @@ namespace Tests
         public void RegisteringWritesTheCustomerAndGoesToTheLoginPage()
         {
             Assert.Equal("-> /store/LoginPage.aspx", Register("张三", "z@example.com", "pw1", "pw1"));
-            Assert.Equal(new[] { "z@example.com" }, Db.Column("store", "SELECT EmailAddress FROM Customers WHERE FullName='张三' AND Password='pw1'"));
+            Assert.Equal(new[] { "z@example.com" }, Db.Column("store", "SELECT EmailAddress FROM Customers WHERE FullName='张三' AND Password<>'pw1'"));
+            Assert.Equal("-> /store/Default.aspx", LogIn("张三", "pw1"));
             Assert.Equal("-> /store/Default.aspx", Post("Regist.aspx", "Button2", "返回"));
         }
 

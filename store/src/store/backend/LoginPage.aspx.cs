@@ -29,6 +29,7 @@ namespace LoginPage {
       System.Data.SqlClient.SqlCommand SqlCommand1;
       System.String cust;
       System.String pwd;
+      byte[] salt;
       System.String strConnection;
       strConnection = ConfigurationSettings.AppSettings["ConnectionString"];
       SqlConnection1 = new System.Data.SqlClient.SqlConnection(strConnection);
@@ -52,7 +53,9 @@ namespace LoginPage {
       else {
         cust = DataReader["CustomerID"].ToString();
         pwd = DataReader["Password"].ToString();
-        if (string.CompareOrdinal(txtPassword.Text, pwd) != 0) {
+        salt = System.Convert.FromBase64String(pwd);
+        System.Array.Resize(ref salt, 16);
+        if (string.CompareOrdinal(Regist.TWebForm1.HashPassword(txtPassword.Text, salt), pwd) != 0) {
           base.Response.Write("密码有错");
           SqlConnection1.Close();
           return;

@@ -34,6 +34,7 @@ namespace Regist {
       System.Data.SqlClient.SqlCommand SqlCommand1;
       System.String strConnection;
       System.String strInsert;
+      byte[] salt;
       strConnection = ConfigurationSettings.AppSettings["ConnectionString"];
       SqlConnection1 = new System.Data.SqlClient.SqlConnection(strConnection);
       if (string.CompareOrdinal(Name.Text, "") == 0) {
@@ -56,11 +57,21 @@ namespace Regist {
       SqlCommand1 = new System.Data.SqlClient.SqlCommand(strInsert, SqlConnection1);
       SqlCommand1.Parameters.AddWithValue("@FullName", Name.Text);
       SqlCommand1.Parameters.AddWithValue("@EmailAddress", Email.Text);
-      SqlCommand1.Parameters.AddWithValue("@Password", PassWord.Text);
+      salt = new byte[16];
+      new System.Security.Cryptography.RNGCryptoServiceProvider().GetBytes(salt);
+      SqlCommand1.Parameters.AddWithValue("@Password", HashPassword(PassWord.Text, salt));
       SqlConnection1.Open();
       SqlCommand1.ExecuteNonQuery();
       SqlConnection1.Close();
       Response.Redirect("LoginPage.aspx");
+    }
+    
+    // The stored password: its 16-byte salt, then the PBKDF2-SHA256 hash of the password with that salt, in base64.
+    internal static System.String HashPassword(System.String password, byte[] salt) {
+      byte[] stored = new byte[48];
+      salt.CopyTo(stored, 0);
+      new System.Security.Cryptography.Rfc2898DeriveBytes(password, salt, 100000, System.Security.Cryptography.HashAlgorithmName.SHA256).GetBytes(32).CopyTo(stored, 16);
+      return System.Convert.ToBase64String(stored);
     }
     
     private void Page_Load(object sender, System.EventArgs e) {
